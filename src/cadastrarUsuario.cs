@@ -33,7 +33,7 @@ public partial class cadastrarUsuario : MonoBehaviour
 
      
 
-        if (int.Parse(PlayerPrefs.GetString("id")) > 0)
+        if (int.Parse(PlayerPrefs.GetString("id", "0")) > 0)
         {
             RECOMpensaprimeirologin.SetActive(true);
             canvas_cadastroingame.SetActive(false);
@@ -50,7 +50,7 @@ public partial class cadastrarUsuario : MonoBehaviour
             canvasjacadastrado.SetActive(false);
             yield return null;
         }
-        else if (int.Parse(PlayerPrefs.GetString("id")) <= 0)
+        else if (int.Parse(PlayerPrefs.GetString("id", "0")) <= 0)
         {
             RECOMpensaprimeirologin.SetActive(true);
             canvas_cadastroingame.SetActive(true);
