@@ -12,13 +12,14 @@ public static class Cena
     public static cadastrarUsuario Montar()
     {
         GameObject.NovaCena();
-        foreach (var nome in canvases.Concat(botoes))
+        foreach (var nome in canvases)
         {
             objetos[nome] = new GameObject(nome);
-            objetos[nome].SetActive(botoes.Contains(nome));
+            objetos[nome].SetActive(false);
         }
         foreach (var nome in botoes)
         {
+            objetos[nome] = new GameObject(nome);
             objetos[nome].AddComponent<Button>();
         }
         new GameObject("LinkActivePeldemex").AddComponent<LinkActivePeldemex>();
