@@ -2,8 +2,9 @@ using System;
 
 if (Environment.GetEnvironmentVariable("GAME_SERVER") == null)
 {
-    new ServidorDoJogo("http://localhost:8080/");
-    Environment.SetEnvironmentVariable("GAME_SERVER", "http://localhost:8080/");
+    var local = "http://localhost:8080/";
+    new ServidorDoJogo(local);
+    Environment.SetEnvironmentVariable("GAME_SERVER", local);
 }
 var script = Cena.Montar();
 Console.WriteLine(Cena.Estado(script));
