@@ -110,9 +110,11 @@ public partial class cadastrarUsuario : MonoBehaviour
     public IEnumerator cadastrarjogador()
     {
         WWWForm Form = new WWWForm();
-            WWW enviar = new WWW("http://game-server.example/cadastrarUsuario.php?nome=" + WWW.EscapeURL(usuario.text) + "&senha="
-            + WWW.EscapeURL(senha.text) + "&email=" + WWW.EscapeURL(email.text) + "&data=" + System.DateTime.Now.Day + "/" + System.DateTime.Now.Month + "/" +
-            System.DateTime.Now.Year + "&nascimento=" + WWW.EscapeURL(nascimento.text) + "&ativo=sim");
+        Form.AddField("senha", senha.text);
+        Form.AddField("email", email.text);
+            WWW enviar = new WWW("https://game-server.example/cadastrarUsuario.php?nome=" + WWW.EscapeURL(usuario.text)
+            + "&data=" + System.DateTime.Now.Day + "/" + System.DateTime.Now.Month + "/" +
+            System.DateTime.Now.Year + "&nascimento=" + WWW.EscapeURL(nascimento.text) + "&ativo=sim", Form);
         yield return enviar;
             if (enviar.error != null)
             {
@@ -174,8 +176,9 @@ public partial class cadastrarUsuario : MonoBehaviour
     public IEnumerator getperfil()
     {
         WWWForm Form = new WWWForm();
+        Form.AddField("email", PlayerPrefs.GetString("email"));
       
-        WWW enviar = new WWW("http://game-server.example/getUsuario.php?opcoes=buscar&email="+WWW.EscapeURL(PlayerPrefs.GetString("email"))+"&id=sim");
+        WWW enviar = new WWW("https://game-server.example/getUsuario.php?opcoes=buscar&id=sim", Form);
        
         yield return enviar;
         if (enviar.error != null)
@@ -295,7 +298,7 @@ public partial class cadastrarUsuario : MonoBehaviour
         else
         {
             yield return www;
-            Conexao = true;
+            Conexao = www.error == null;
             if (Conexao)
             {
                
@@ -317,7 +320,7 @@ public partial class cadastrarUsuario : MonoBehaviour
         else
         {
             yield return www;
-            Conexao = true;
+            Conexao = www.error == null;
             if (Conexao)
             {
 
@@ -339,7 +342,7 @@ public partial class cadastrarUsuario : MonoBehaviour
         else
         {
             yield return www;
-            Conexao = true;
+            Conexao = www.error == null;
             if (Conexao)
             {
 

@@ -1,10 +1,12 @@
-// Stand-in for the game's PHP server: users and players kept in memory while it runs, each request and its answer printed.
+// Stand-in for the game's PHP server, and for the link the game probes for a connection: users and players kept in memory while it runs, each request and its answer printed.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.IO;
 using System.Net;
 using System.Text;
 using System.Threading.Tasks;
+using System.Web;
 
 public class ServidorDoJogo
 {
@@ -24,10 +26,11 @@ public class ServidorDoJogo
         while (true)
         {
             var contexto = ouvinte.GetContext();
-            var resposta = Responder(contexto.Request.Url.AbsolutePath, contexto.Request.QueryString);
-            Console.WriteLine("servidor: " + contexto.Request.Url.PathAndQuery + " -> " + (resposta ?? "404"));
-            contexto.Response.StatusCode = resposta == null ? 404 : 200;
-            contexto.Response.OutputStream.Write(Encoding.UTF8.GetBytes(resposta ?? ""));
+            var campos = contexto.Request.QueryString;
+            campos.Add(HttpUtility.ParseQueryString(new StreamReader(contexto.Request.InputStream).ReadToEnd()));
+            var resposta = Responder(contexto.Request.Url.AbsolutePath, campos);
+            Console.WriteLine("servidor: " + contexto.Request.Url.PathAndQuery + " -> " + resposta);
+            contexto.Response.OutputStream.Write(Encoding.UTF8.GetBytes(resposta));
             contexto.Response.Close();
         }
     }
@@ -53,6 +56,6 @@ public class ServidorDoJogo
                 jogadores[campos["id"]] = campos;
                 return "Cadastro atualizado";
         }
-        return null;
+        return "";
     }
 }

@@ -1,5 +1,6 @@
-// Stand-in for Unity's WWW: the GET request goes at once to the server that GAME_SERVER names, with the url's path and query.
+// Stand-in for Unity's WWW: the request (a POST when a form is given) goes at once to the server that GAME_SERVER names, with the url's path and query.
 using System;
+using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
 
@@ -10,12 +11,12 @@ namespace UnityEngine
         static readonly HttpClient cliente = new HttpClient();
         public string text, error;
 
-        public WWW(string url)
+        public WWW(string url, WWWForm form = null)
         {
             var destino = new Uri(new Uri(Environment.GetEnvironmentVariable("GAME_SERVER")), new Uri(url).PathAndQuery);
             try
             {
-                var resposta = cliente.GetAsync(destino).Result;
+                var resposta = (form == null ? cliente.GetAsync(destino) : cliente.PostAsync(destino, new FormUrlEncodedContent(form.campos))).Result;
                 text = resposta.Content.ReadAsStringAsync().Result;
                 if (!resposta.IsSuccessStatusCode)
                 {
@@ -33,5 +34,8 @@ namespace UnityEngine
 
     public class WWWForm
     {
+        internal readonly Dictionary<string, string> campos = new Dictionary<string, string>();
+
+        public void AddField(string fieldName, string value) => campos[fieldName] = value;
     }
 }

@@ -37,6 +37,16 @@ public class CadastroTestes
         return script;
     }
 
+    static string Saida(Action acao)
+    {
+        var antes = Console.Out;
+        var saida = new StringWriter();
+        Console.SetOut(saida);
+        acao();
+        Console.SetOut(antes);
+        return saida.ToString();
+    }
+
     static string Abertos(cadastrarUsuario script) => Cena.Estado(script).Split(" | ")[0];
 
     [Fact]
@@ -70,9 +80,13 @@ public class CadastroTestes
     [Fact]
     public void Passo2CadastraUsuarioEJogador()
     {
-        var script = Jogar("nomeingame Heroi", "passarParaPasso1", "usuario joao", "senha 123", "resenha 123", "email passo2@x.co", "nascimento 1/1/2000", "passarParaPasso2");
+        cadastrarUsuario script = null;
+        var registro = Saida(() => script = Jogar("nomeingame Heroi", "passarParaPasso1", "usuario joao", "senha 123", "resenha 123", "email passo2@x.co", "nascimento 1/1/2000", "passarParaPasso2"));
+        Assert.DoesNotContain("senha=", registro);
+        Assert.DoesNotContain("passo2%40x.co", registro);
         var id = PlayerPrefs.GetString("id");
         Assert.Equal("passo2@x.co", servidor.usuarios[int.Parse(id) - 1]["email"]);
+        Assert.Equal("123", servidor.usuarios[int.Parse(id) - 1]["senha"]);
         Assert.Equal("Heroi", servidor.jogadores[id]["nick"]);
         Assert.Equal("passo2@x.co", PlayerPrefs.GetString("email"));
         Assert.Equal("finalizado", PlayerPrefs.GetString("cadastro"));
@@ -142,11 +156,6 @@ public class CadastroTestes
     [Fact]
     public void ParceiroAbreOLink()
     {
-        var antes = Console.Out;
-        var saida = new StringWriter();
-        Console.SetOut(saida);
-        Jogar("parceiro");
-        Console.SetOut(antes);
-        Assert.Contains("https://goo.gl/gGT1jG", saida.ToString());
+        Assert.Contains("https://goo.gl/gGT1jG", Saida(() => Jogar("parceiro")));
     }
 }
