@@ -85,8 +85,9 @@ public class CadastroTestes
         Assert.DoesNotContain("senha=", registro);
         Assert.DoesNotContain("passo2%40x.co", registro);
         var id = PlayerPrefs.GetString("id");
-        Assert.Equal("passo2@x.co", servidor.usuarios[int.Parse(id) - 1]["email"]);
-        Assert.Equal("123", servidor.usuarios[int.Parse(id) - 1]["senha"]);
+        var usuario = servidor.usuarios[int.Parse(id) - 1];
+        Assert.Equal("passo2@x.co", usuario["email"]);
+        Assert.Equal("123", usuario["senha"]);
         Assert.Equal("Heroi", servidor.jogadores[id]["nick"]);
         Assert.Equal("passo2@x.co", PlayerPrefs.GetString("email"));
         Assert.Equal("finalizado", PlayerPrefs.GetString("cadastro"));
