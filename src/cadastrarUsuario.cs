@@ -144,7 +144,6 @@ public partial class cadastrarUsuario : MonoBehaviour
             GameObject.Find("ButtonCadastraremail").GetComponent<Button>().interactable = false;
         }
         nick = PlayerPrefs.GetString("nome");
-        WWWForm Form = new WWWForm();
         WWW enviar = new WWW("http://game-server.example/cadastrarJogador.php?id="+idteste[0]+"&nick="+WWW.EscapeURL(nick)+"&level=1&diamantes=3&ouro=100&energia=5&ultimacenavencida=0&herois=1&ativo=sim&iventario=0&doublexp=nao&doublegold=nao");
         Debug.Log(idteste[0] +"   "+nick);
         yield return enviar;
@@ -230,7 +229,6 @@ public partial class cadastrarUsuario : MonoBehaviour
         int diamantes = PlayerPrefs.GetInt("diamante");
         string ultimocenavencida = PlayerPrefs.GetString("vip");
         string iventario = PlayerPrefs.GetString("iventario");
-        WWWForm Form = new WWWForm();
         WWW enviar = new WWW("http://game-server.example/updatePerfil.php?id=" + PlayerPrefs.GetString("id") + "&nick=" + WWW.EscapeURL(nick) + "&level=" + level + "&diamantes=" + diamantes + "&ouro=" + ouro + "&energia=5&ultimacenavencida=" + ultimocenavencida + "&herois=1&ativo=sim&iventario=" + iventario + "&doublexp=nao&doublegold=nao");
         yield return enviar;
         if (enviar.error != null)
