@@ -188,9 +188,7 @@ public partial class cadastrarUsuario : MonoBehaviour
 
         else
         {
-           string id = enviar.text;
-
-                idteste = id.Split(new[] { "-", "\n" }, StringSplitOptions.None);
+                idteste = enviar.text.Split(new[] { "-", "\n" }, StringSplitOptions.None);
                 Debug.Log("UsuarioID: " + idteste[0]);
 
         }
@@ -363,7 +361,7 @@ public partial class cadastrarUsuario : MonoBehaviour
     {
         if (ativo)
         {
-            Debug.Log( ""+LinkActivePeldemex.este.name);
+            Debug.Log(LinkActivePeldemex.este.name);
             LinkActivePeldemex.este.GetComponent<LinkActivePeldemex>().ganharViews();
             RECOMpensaprimeirologin.SetActive(true);
             moregames.SetActive(true);
